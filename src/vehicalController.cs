@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class vehicalController : MonoBehaviour
+{
+
+	string Parking = "Parking";
+	string GameOver = "GameOver";
+    
+	void OnTriggerEnter(Collider Col)
+	{
+		// Deactivating the zone stops it from triggering again, so each flag is set once per zone.
+		if (Col.gameObject.CompareTag(Parking))
+		{
+			Col.gameObject.SetActive(false);
+			GamePlayC.MissionComplete = true;
+		}
+		if(Col.gameObject.CompareTag(GameOver))
+		{
+			Col.gameObject.SetActive(false);
+			GamePlayC.MissionFailed = true;
+		}
+		
+	}
+}
