@@ -55,10 +55,10 @@ public class VehicalSelection : MonoBehaviour
 
     public void OnClickPlay()
     {
-        // In free mode ("gametype" 1) the game scene loads at once. The shown index is not written
-        // to "SV" on this path.
+        // In free mode ("gametype" 1) the shown vehicle is saved and the game scene loads at once.
         if (PlayerPrefs.GetInt("gametype") == 1)
         {
+            PlayerPrefs.SetInt("SV", vehicalNumber);
             SceneManager.LoadSceneAsync("game");
             loading.SetActive(true);
         }
