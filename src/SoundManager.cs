@@ -15,9 +15,10 @@ public class SoundManager : MonoBehaviour {
 	void Start () {
         audioSource = GetComponent<AudioSource>();
 
-        // Starts on a random clip, but currentBgClip stays 0. The next ChangeBGClip therefore
-        // always moves to index 1.
-        audioSource.clip = bgClips[ Random.Range(0, bgClips.Length)];
+        // Starts on a random clip, and currentBgClip follows it, so the next ChangeBGClip moves to
+        // the clip after the one playing.
+        currentBgClip = Random.Range(0, bgClips.Length);
+        audioSource.clip = bgClips[currentBgClip];
         audioSource.Play();
     }
 
