@@ -109,9 +109,10 @@ public class GamePlayController : MonoBehaviour
                 Missions[CurrentMission].SetActive(true);
             }
         }
-        if (MissionComplete)
+        // The vehicle's Parking zone sets GamePlayC's flag, so the bus route consumes that one.
+        if (GamePlayC.MissionComplete)
         {
-            MissionComplete = false;
+            GamePlayC.MissionComplete = false;
             MissionCompleteFun();
         }
     }
@@ -121,7 +122,7 @@ public class GamePlayController : MonoBehaviour
         Time.timeScale = 0.0001f;
     }
     /// <summary>
-    /// Pays a flat 3500 coins and unlocks one index past the finished mission.
+    /// Pays a flat 3500 coins and unlocks two past the finished index, as the car missions do.
     /// </summary>
     public void MissionCompleteFun()
     {
@@ -138,23 +139,23 @@ public class GamePlayController : MonoBehaviour
         Levelcomplete.SetActive(true);
         Time.timeScale = 0.0001f;
 
-        if (PlayerPrefs.GetInt("lock") < (CurrentMission + 1))
+        if (PlayerPrefs.GetInt("lock") < (CurrentMission + 2))
         {
 
-            PlayerPrefs.SetInt("lock", (CurrentMission + 1));
+            PlayerPrefs.SetInt("lock", (CurrentMission + 2));
         }
     }
     /// <summary>
-    /// "SM" stores the finished mission, not the next one. Missions must hold an entry at
+    /// "SM" stores the next mission, the one now in play. Missions must hold an entry at
     /// CurrentMission + 1.
     /// </summary>
     public void OnClickNext()
     {
         MissionTime = 70;
-        PlayerPrefs.SetInt("SM", CurrentMission);
         Levelcomplete.SetActive(false);
         Missions[CurrentMission].SetActive(false);
         CurrentMission++;
+        PlayerPrefs.SetInt("SM", CurrentMission);
         Missions[CurrentMission].SetActive(true);
         Time.timeScale = 1f;
     }
@@ -178,7 +179,7 @@ public class GamePlayController : MonoBehaviour
 
     public void OnClickMainMenu()
     {
-        Application.LoadLevel("mainmenu");
+        Application.LoadLevel("home");
     }
     public void OnClickSetting()
     {

@@ -5,6 +5,7 @@ public class vehicalController : MonoBehaviour
 
 	string Parking = "Parking";
 	string GameOver = "GameOver";
+	string BusStop = "BusStop";
     
 	void OnTriggerEnter(Collider Col)
 	{
@@ -18,6 +19,11 @@ public class vehicalController : MonoBehaviour
 		{
 			Col.gameObject.SetActive(false);
 			GamePlayC.MissionFailed = true;
+		}
+		if (Col.gameObject.CompareTag(BusStop))
+		{
+			Col.gameObject.SetActive(false);
+			passangerController.MoveToward = true;
 		}
 		
 	}
