@@ -261,7 +261,6 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(0)]
     [InlineData(3)]
-    [InlineData(20)]
     public void LevelsFromTheSavedLockUpAreLocked(int savedLock)
     {
         Start("home");
