@@ -46,6 +46,10 @@ public class JSONDemo : MonoBehaviour {
 		string gameUrl = "http://www.apps-studio.example/sandbox/mobileapps/apps/getCategory/?id=988";
 		WWW www = new WWW(gameUrl);
 		yield return www;
+		// Without a feed (no network, server down or an empty reply) the tile stays hidden.
+		if (www.error != null || www.text.Length < 2) {
+			yield break;
+		}
 		// Drops the first and last characters of the reply, which are the brackets around the
 		// feed's array.
 		string val = www.text.Substring (1, www.text.Length-2);

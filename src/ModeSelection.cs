@@ -49,6 +49,7 @@ public class ModeSelection : MonoBehaviour {
     }
     public void OnClickPlayfree()
     {
+        BlackScreen.SetActive(true);
         LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1f, 0.1f);
         // 1 is the free mode. In that mode the vehicle screen loads "game" directly.
         PlayerPrefs.SetInt("gametype", 1);
