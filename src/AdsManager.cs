@@ -118,8 +118,7 @@ public class AdsManager : MonoBehaviour
             // lookups below.
             for (int i = 0; i < data.Length; i++)
             {
-                string events = de_serialized_data[i];
-                data[i] = JsonUtility.FromJson<JsonData>(events);
+                data[i] = JsonUtility.FromJson<JsonData>(de_serialized_data[i]);
             }
 
             // Entry 0 is the AdMob banner, entry 1 the Unity Ads ID, and entry 2 the AdMob

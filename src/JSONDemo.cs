@@ -78,7 +78,6 @@ public class JSONDemo : MonoBehaviour {
 			Texture2D texture = wwwImg.texture;
 			// The sprite covers the whole texture, with its pivot at the bottom-left corner.
 			img.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
-			var gameText = www.text;
 			// The tile stays hidden unless the image download reports no error.
 			img.enabled = true;
 		}

@@ -20,7 +20,6 @@ public class ModeSelection : MonoBehaviour {
         PlayerCoins = PlayerPrefs.GetInt("PlayerCoin");
         VehicalSelected = PlayerPrefs.GetInt("SV");
         VehicalSelected++;
-        int l = PlayerPrefs.GetInt("lock");
 
         PlayerScore.text = PlayerCoins.ToString();
     }
