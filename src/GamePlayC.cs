@@ -231,7 +231,7 @@ public class GamePlayC : MonoBehaviour
         LevelComplete.SetActive(false);
 
         // Indexes 0 to 19 cycle, and 19 wraps to 0.
-        if (CurrentMission < (19))
+        if (CurrentMission < 19)
         {
             CurrentMission++;
         }

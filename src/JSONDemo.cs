@@ -55,7 +55,7 @@ public class JSONDemo : MonoBehaviour {
 		string val = www.text.Substring (1, www.text.Length-2);
 		// Splits on '}'. For example, "{a},{b}" becomes "{a", ",{b" and "", so each piece loses
 		// its closing brace.
-		string[] vals = val.Split("}"[0]);
+		string[] vals = val.Split('}');
 		// The first piece has no leading comma, so it only needs its brace put back.
 		vals [0] += "}";
 		// Middle pieces start with the separating comma. Dropping it and adding '}' turns ",{b"

@@ -30,7 +30,7 @@ public class LevelSelection : MonoBehaviour {
             // Turns off the parent button so that a locked level cannot be clicked.
             Locks[i].transform.parent.GetComponent<Button>().enabled = false;
             // Hides the parent's first child while the lock icon shows.
-            Locks[i].transform.parent.transform.GetChild(0).gameObject.SetActive(false);
+            Locks[i].transform.parent.GetChild(0).gameObject.SetActive(false);
 
         }
     }
