@@ -71,7 +71,7 @@ public class LevelSelection : MonoBehaviour {
         Invoke("ShowNext", 0.2f);
         if (AdsManager.instance)
         {
-            AdsManager.instance.ShowInterstitial(0);
+            AdsManager.instance.ShowInterstitial((int)Ads.Admob);
         }
     }
     public void ShowNext()
