@@ -13,7 +13,7 @@ public class passangerController : MonoBehaviour
     /// reach the bus stops them all.
     /// </summary>
     public static bool MoveToward = false;
-    bool NotMoving;
+    bool Walking;
     GameObject Bus;
     float speed = 2f;
     // Start is called before the first frame update
@@ -31,11 +31,11 @@ public class passangerController : MonoBehaviour
     {
         if (MoveToward == true)
         {
-            // NotMoving is never cleared, so Walk is set only once per passenger.
-            if (NotMoving == false)
+            // Walking is never cleared, so Walk is set only once per passenger.
+            if (Walking == false)
             {
                 Ani.SetBool("Walk", true);
-                NotMoving = true;
+                Walking = true;
             }
             // At speed 2 and a 0.02 s frame, the passenger moves 0.04 units. MoveTowards never
             // overshoots the bus.
